@@ -496,6 +496,7 @@ public static class Scenes
     {
         var button = Obj(name, parent);
         button.AddComponent<Image>();
+        Label("Text", button.transform, name);
         return button;
     }
 }
