@@ -118,7 +118,7 @@ public class Game
         var go = Object.FindObjectsOfType<GameObject>(true).FirstOrDefault(o => o.name == name);
         if (go == null) { output.WriteLine($"show: no object {name}"); return; }
         output.WriteLine($"{name}: active {go.activeInHierarchy}, position {Format(go.transform.position)}");
-        foreach (var c in Object.FindObjectsOfType<Component>(true).Where(c => c.gameObject == go && !(c is Transform)))
+        foreach (var c in Object.FindObjectsOfType<Component>(true).Where(c => c.gameObject == go))
         {
             var members = c.GetType().GetMembers(BindingFlags.Public | BindingFlags.Instance)
                 .Where(m => m.DeclaringType.IsSubclassOf(typeof(Component)) && m.DeclaringType != typeof(Component))

@@ -137,7 +137,7 @@ public static class Scenes
         camera.tag = "MainCamera";
         var playerCamera = camera.AddComponent<Camera>();
         camera.AddComponent<AudioListener>();
-        var hold = Obj("PosDestination", camera.transform, 0, -0.35f, 0.8f).transform;
+        var hold = Obj("PosDestination", camera.transform, 0, -0.3f, 0.8f).transform;
         Obj("DestinationPianta", camera.transform, 0, -0.5f, 0.8f);
 
         var gestoreMenu = Obj("GestoreMenu");
@@ -271,7 +271,7 @@ public static class Scenes
             }
 
         // The farm: a grid of plots copied from the Slot template.
-        var farm = Obj("TerrainFarmCenterNordEst", null, 47.09f, 0, 27);
+        var farm = Obj("TerrainFarmCenterNordEst", null, 48.09f, 0, 27);
         var grid = farm.AddComponent<ArrayTerrainFarm>();
         var eagle = farm.AddComponent<AquilaManagement>();
         eagle.sound_volo = farm.AddComponent<AudioSource>();
@@ -287,7 +287,8 @@ public static class Scenes
         slot.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.2f, 0.7f);
         var grass = Obj("GrassSlot", slot.transform);
         grass.AddComponent<GrassManagement>().CounterSlotsLavorati = counterSlots;
-        grass.AddComponent<BoxCollider>().size = new Vector3(0.6f, 1.2f, 0.6f);
+        grass.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.7f, 0.6f);
+        grass.GetComponent<BoxCollider>().center = new Vector3(0, 0.15f, 0);
         grass.GetComponent<BoxCollider>().isTrigger = true;
         grass.AddComponent<AudioSource>();
         Obj("Particelle", grass.transform).AddComponent<ParticleSystem>();
