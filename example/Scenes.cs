@@ -276,7 +276,7 @@ public static class Scenes
         var eagle = farm.AddComponent<AquilaManagement>();
         eagle.sound_volo = farm.AddComponent<AudioSource>();
         Obj("Aquila", farm.transform, 0, 5, 5).AddComponent<Animator>();
-        var slot = Obj("Slot", farm.transform, 0, 0.1f, 0);
+        var slot = Obj("Slot", farm.transform, 0, 0.5f, 0);
         grid.Slot = slot;
         var plot = slot.AddComponent<LevelableTerrain>();
         (plot.fase, plot.pianta, plot.numero_livello) = (level.fase, level.pianta, level.numero);
