@@ -1,4 +1,3 @@
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -7,19 +6,22 @@ public class MenuTests
     [Fact]
     public void LoadingALevelShowsItsMissions_AndAnUnknownSceneStaysInTheMenu()
     {
-        string output = Play.Lines("load Nowhere", "show", "load Livello1", "show");
+        var play = new Play();
+        string output = play.Run("load Nowhere", "show");
         Assert.Contains("Scene 'Nowhere' couldn't be loaded", output);
-        Assert.Contains("CameraMenu/Btn_Tutorial", output.Substring(output.IndexOf("Nowhere")));
+        Assert.Contains("Btn_Livello1/Text", output);
+        output = play.Run("load Livello1", "show");
         Assert.Contains("Missione/Missione1: 1) Taglia l'erba di 2 terreni", output);
         Assert.Contains("Missione/Missione2: 2) Rastrella 2 terreni", output);
+        Assert.DoesNotContain("Btn_Livello1/Text", output);
     }
 
     [Fact]
     public void VolumesFollowTheSavedSettings()
     {
-        Play.Lines("pref MusicVolume 0.4", "pref SFXVolume 0.7");
+        var play = new Play("pref MusicVolume 0.4", "pref SFXVolume 0.7");
         Assert.Equal(0.4f, Play.Get<AudioSource>("Musica").volume);
-        Play.Lines("load Livello2");
+        play.Run("load Livello2");
         Assert.Equal(0.4f, Play.Get<AudioSource>("Musica").volume);
         Assert.Equal(0.7f, Play.Get<AudioSource>("Effetti").volume);
     }
@@ -27,31 +29,47 @@ public class MenuTests
     [Fact]
     public void CursorShowsInTheMenuOnly()
     {
-        Assert.Contains("cursor visible: True", Play.Lines("show"));
-        Assert.Contains("cursor visible: False", Play.Lines("load Livello1", "show"));
+        var play = new Play();
+        Assert.Contains("cursor visible: True", play.Run("show"));
+        Assert.Contains("cursor visible: False", play.Run("load Livello1", "show"));
     }
 
     [Fact]
-    public void EscapePausesAndResumeHandsPlayBack()
+    public void EscapeOpensThePauseMenu_TheFailureWaits_AndReturnMenuClearsIt()
     {
-        Play.Lines("load Livello1", "press Escape");
-        var player = GameObject.Find("CameraMenu") ? Play.Get<FirstPersonAIO>("FirstPerson-AIO") : null;
+        var play = new Play("load Livello1", "press Escape");
+        var player = Play.Get<FirstPersonAIO>("FirstPerson-AIO");
         Assert.True(player.controllerPauseState);
         Assert.False(player.gameObject.activeSelf);
-        Assert.True(GameObject.Find("Btn_Resume"));
-        Play.Lines("load Livello1", "press Escape", "click Btn_Resume");
-        Assert.False(GameObject.Find("CameraMenu"));
-        Assert.False(Play.Get<FirstPersonAIO>("FirstPerson-AIO").controllerPauseState);
+        Assert.Contains("Btn_Resume/Text", play.Run("show"));
+
+        play.Run("click Btn_Resume");
+        Assert.True(player.gameObject.activeSelf);
+        Assert.False(player.controllerPauseState);
+
+        play.Run("press Escape");
+        Play.Get<AttivaMenu>("GestoreMenu").mission_failed = true;
+        play.Run("wait 0.1");
+        Assert.False(Play.Get<Camera>("CameraMissionFailed").gameObject.activeSelf);
+        play.Run("click Btn_Resume");
+        Assert.True(Play.Get<Camera>("CameraMissionFailed").gameObject.activeSelf);
+        Assert.False(player.gameObject.activeSelf);
+
+        play.Run("click Btn_Menu");
+        Assert.False(Play.Get<AttivaMenu>("GestoreMenu").mission_failed);
+        Assert.True(Play.Get<Camera>("CameraMenu").gameObject.activeSelf);
+        Assert.False(Play.Get<Transform>("Btn_Resume").gameObject.activeSelf);
     }
 
     [Fact]
-    public void TheFailureScreenWaitsForThePauseMenu_AndReturnMenuClearsIt()
+    public void TerrainDugInOneLevelIsRestoredWhenAnotherLoads()
     {
-        Play.Lines("load Livello1", "press Escape");
-        var menu = Play.Get<AttivaMenu>("GestoreMenu");
-        menu.mission_failed = true;
-        Play.Lines();
-        Assert.False(GameObject.Find("CameraMissionFailed"));
-        new Game(new System.IO.StringWriter());
+        var play = new Play("load Livello1");
+        Assert.Equal(0.1f, Play.Height(480, 270));
+        play.Work("Tosaerba", false, "Megafono", "01");
+        play.Work("Rastrello", true, "Aiutante", "01");
+        Assert.Equal(0.08f, Play.Height(488, 270));
+        play.Run("press Escape", "load Livello2");
+        Assert.Equal(0f, Play.Height(488, 270));
     }
 }
