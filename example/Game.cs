@@ -115,7 +115,7 @@ public class Game
                 output.WriteLine($"{text.transform.parent?.name}/{text.name}: {(text is Text t ? t.text : ((TMPro.TMP_Text)text).text)}");
             return;
         }
-        var go = Object.FindObjectsOfType<GameObject>(true).FirstOrDefault(o => o.name == name);
+        var go = GameObject.Find(name) ?? Object.FindObjectsOfType<GameObject>(true).FirstOrDefault(o => o.name == name);
         if (go == null) { output.WriteLine($"show: no object {name}"); return; }
         output.WriteLine($"{name}: active {go.activeInHierarchy}, position {Format(go.transform.position)}");
         foreach (var c in Object.FindObjectsOfType<Component>(true).Where(c => c.gameObject == go))

@@ -398,7 +398,7 @@ public static class Scenes
         (buyer.SoundTerminato, buyer.moneySound) = (customer.AddComponent<AudioSource>(), customer.AddComponent<AudioSource>());
         (buyer.AreaVendita, buyer.camera, buyer.ContatoreComprati) = (area, camera, counterBought);
         for (int i = 0; i < level.produce; i++)
-            Object.Instantiate(stages[7], new Vector3(35.5f + i % 3 * 0.4f, 0.5f, 23.5f + i / 3 * 0.6f), Quaternion.identity).name = "Pomodoro";
+            Object.Instantiate(stages[7], new Vector3(35.5f + i % 3 * 0.4f, 0.5f, 24.2f + i / 3 * 0.5f), Quaternion.identity).name = "Pomodoro";
 
         // Menus: pause, mission ended, and their buttons.
         var cameraMenu = Obj("CameraMenu");
