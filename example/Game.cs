@@ -81,7 +81,7 @@ public class Game
 
     bool Key(string name, bool down)
     {
-        if (!Enum.TryParse(name, out KeyCode key) || key == KeyCode.None) { output.WriteLine($"no key {name}"); return false; }
+        if (!Enum.TryParse(name, out KeyCode key) || !Enum.IsDefined(key)) { output.WriteLine($"no key {name}"); return false; }
         Input.SetKey(key, down);
         return true;
     }

@@ -226,18 +226,16 @@ public static class Scenes
         var hud = Obj("Canvas");
         var pointer = Obj("ObjectToClick", player.transform).AddComponent<ObjectToClick>();
         pointer.camera = camera;
-        pointer.TextRightMouse = Label("TextRightMouse", hud.transform, "Tasto sinistro sul prodotto per raccoglierlo").gameObject;
-        pointer.TextShop = Label("TextShop", hud.transform, "Clicca per aprire il negozio").gameObject;
-        pointer.TextPala = Label("TextPala", hud.transform, "Vanga con la pala (tasto destro)").gameObject;
-        pointer.TextPalaQuadra = Label("TextPalaQuadra", hud.transform, "Livella con la pala a punta quadra (tasto destro)").gameObject;
-        pointer.TextRastrello = Label("TextRastrello", hud.transform, "Rastrella (tasto destro)").gameObject;
-        pointer.TextSeme = Label("TextSeme", hud.transform, "Scegli un seme e clicca per seminare").gameObject;
-        pointer.TextAnnaffiatoio = Label("TextAnnaffiatoio", hud.transform, "Annaffia il terreno").gameObject;
-        pointer.TextInsetticida = Label("TextInsetticida", hud.transform, "Spruzza l'insetticida (tasto destro)").gameObject;
-        pointer.TextSpaventaPasseri = Label("TextSpaventaPasseri", hud.transform, "Metti lo spaventapasseri").gameObject;
-        pointer.TextTime = Label("TextTime", hud.transform, "Aspetta che la pianta cresca").gameObject;
-        pointer.TextLeftMouse = Label("TextLeftMouse", hud.transform, "Tasto sinistro per prendere").gameObject;
-        pointer.TextTosaerba = Label("TextTosaerba", hud.transform, "Taglia l'erba con il tosaerba").gameObject;
+        foreach (var (field, hint) in new[]
+        {
+            ("TextRightMouse", "Raccogli il prodotto"), ("TextShop", "Clicca per aprire il negozio"),
+            ("TextPala", "Vanga con la pala (tasto destro)"), ("TextPalaQuadra", "Livella con la pala a punta quadra (tasto destro)"),
+            ("TextRastrello", "Rastrella (tasto destro)"), ("TextSeme", "Scegli un seme e clicca per seminare"),
+            ("TextAnnaffiatoio", "Annaffia il terreno"), ("TextInsetticida", "Spruzza l'insetticida (tasto destro)"),
+            ("TextSpaventaPasseri", "Metti lo spaventapasseri"), ("TextTime", "Aspetta che la pianta cresca"),
+            ("TextLeftMouse", "Tasto sinistro per prendere"), ("TextTosaerba", "Taglia l'erba con il tosaerba"),
+        })
+            typeof(ObjectToClick).GetField(field).SetValue(pointer, Label(field, hud.transform, hint).gameObject);
 
         var plants = Obj("ManagePlant", player.transform).AddComponent<ManagePlant>();
         plants.Annaffiatoio_particles = waterParticles.gameObject;

@@ -73,12 +73,9 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        static string activeScene = "";
         /// <summary>The host builds the scene of that name here; building nothing means the scene
         /// is not in the build.</summary>
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-
-        public static Scene GetActiveScene() => new Scene { name = activeScene };
 
         /// <summary>Destroys the open scene's objects, with their OnDestroy, and opens the named one.</summary>
         public static void LoadScene(string sceneName)
@@ -97,7 +94,6 @@ namespace UnityEngine.SceneManagement
             Engine.objects.AddRange(old);
             Engine.DestroyScene(old);
             Engine.objects.AddRange(built);
-            activeScene = sceneName;
         }
     }
 }
