@@ -148,7 +148,7 @@ public static class Scenes
         // Tools.
         GameObject Tool(string toolName, float x, bool outOfReach = false)
         {
-            var tool = Obj(toolName, null, outOfReach ? 5 + x / 10 : x, 0.5f, outOfReach ? 5 : 30);
+            var tool = Obj(toolName, null, x, 0.5f, outOfReach ? 5 : 30);
             Body(tool, 0.3f, 0.3f, 0.3f);
             tool.AddComponent<TakeObject>().posDestination = hold;
             tool.AddComponent<Interactable>();
@@ -396,7 +396,7 @@ public static class Scenes
         (buyer.SoundTerminato, buyer.moneySound) = (customer.AddComponent<AudioSource>(), customer.AddComponent<AudioSource>());
         (buyer.AreaVendita, buyer.camera, buyer.ContatoreComprati) = (area, camera, counterBought);
         for (int i = 0; i < level.produce; i++)
-            Object.Instantiate(stages[7], new Vector3(35.5f + i % 3 * 0.4f, 0.5f, 24.2f + i / 3 * 0.5f), Quaternion.identity).name = "Pomodoro";
+            Object.Instantiate(stages.Single(s => s.name == "Pomodoro4"), new Vector3(35.5f + i % 3 * 0.4f, 0.5f, 24.2f + i / 3 * 0.5f), Quaternion.identity).name = "Pomodoro";
 
         // Menus: pause, mission ended, and their buttons.
         var cameraMenu = Obj("CameraMenu");
