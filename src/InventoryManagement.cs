@@ -92,28 +92,28 @@ public class InventoryManagement : MonoBehaviour
 
         //gestione selezione degli slot
 
-        if (Input.GetKeyDown(KeyCode.Keypad1) || (Input.GetKeyDown(KeyCode.Alpha1) && Slots[0].transform.Find("n").GetComponent<Text>().text != "") && !ControlIfObjTwoHands())
+        if ((Input.GetKeyDown(KeyCode.Keypad1) || Input.GetKeyDown(KeyCode.Alpha1)) && Slots[0].transform.Find("n").GetComponent<Text>().text != "" && !ControlIfObjTwoHands())
         {
             slot_selected = 1;  
             DeselectSlots(Slots);
             SelectSlot(Slots[0]);
             OpenInventory(false);
         }
-        if (Input.GetKeyDown(KeyCode.Keypad2) || (Input.GetKeyDown(KeyCode.Alpha2) && Slots[1].transform.Find("n").GetComponent<Text>().text != "") && !ControlIfObjTwoHands())
+        if ((Input.GetKeyDown(KeyCode.Keypad2) || Input.GetKeyDown(KeyCode.Alpha2)) && Slots[1].transform.Find("n").GetComponent<Text>().text != "" && !ControlIfObjTwoHands())
         {
             slot_selected = 2;
             DeselectSlots(Slots);
             SelectSlot(Slots[1]);
             OpenInventory(false);
         }
-        if (Input.GetKeyDown(KeyCode.Keypad3) || (Input.GetKeyDown(KeyCode.Alpha3) && Slots[2].transform.Find("n").GetComponent<Text>().text != "") && !ControlIfObjTwoHands())
+        if ((Input.GetKeyDown(KeyCode.Keypad3) || Input.GetKeyDown(KeyCode.Alpha3)) && Slots[2].transform.Find("n").GetComponent<Text>().text != "" && !ControlIfObjTwoHands())
         {
             slot_selected = 3;
             DeselectSlots(Slots);
             SelectSlot(Slots[2]);
             OpenInventory(false);
         }
-        if (Input.GetKeyDown(KeyCode.Keypad4) || (Input.GetKeyDown(KeyCode.Alpha4) && Slots[3].transform.Find("n").GetComponent<Text>().text != "") && !ControlIfObjTwoHands())
+        if ((Input.GetKeyDown(KeyCode.Keypad4) || Input.GetKeyDown(KeyCode.Alpha4)) && Slots[3].transform.Find("n").GetComponent<Text>().text != "" && !ControlIfObjTwoHands())
         {
             slot_selected = 4;
             DeselectSlots(Slots);

@@ -48,8 +48,6 @@ sealed class Play
     public static T Get<T>(string name) where T : Component =>
         Object.FindObjectsOfType<T>(true).First(c => c.name == name);
 
-    public static string Fase(string plot) => Get<LevelableTerrain>("Slot(Clone)" + plot).fase;
-
     public static ContatoreSlotsLavorati Counter => Get<ContatoreSlotsLavorati>("ContatoreSlotsLavorati");
 
     public static string Text(string name) => Get<UnityEngine.UI.Text>(name).text;

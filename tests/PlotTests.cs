@@ -121,7 +121,7 @@ public class PlotTests
         Assert.True(canvas.enabled);
         play.Run("press I", "look Pala", "hold Mouse0", "press I");
         Assert.False(canvas.enabled);
-        play.Run("look Megafono", "release Mouse0", "press Alpha2");
+        play.Run("look Megafono", "release Mouse0", "press Alpha2", "press Keypad2");
         Assert.Equal(0, inventory.slot_selected);
         play.Run("press Alpha1");
         Assert.Equal(1, inventory.slot_selected);

@@ -40,6 +40,7 @@ public class ShopTests
     public void TheMoneyNeverGoesBelowZero_AndPacksAreQueuedByEight()
     {
         var play = new Play("load Livello6", "look BookOpen", "press Mouse0", "wait 2");
+        Assert.Equal(("/", "/", "/"), (Row("Rastrello", "Stato"), Row("Cassetta", "Stato"), Row("Spaventa-", "Stato")));
         play.Run(Enumerable.Repeat("click Pomodoro", 7).ToArray());
         Assert.Equal(("6", "2€"), (Row("Pomodoro", "Qta"), Play.Text("Denaro")));
         play.Run("click Conferma", "click Chiudi", "wait 32", "look Trattore", "press Mouse0");
