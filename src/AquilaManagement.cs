@@ -47,6 +47,7 @@ public class AquilaManagement : MonoBehaviour
             int randomIndexSlot = Random.Range(0, nslots);
 
             Transform slot_target = Slots[randomIndexSlot].transform;
+            Destroy(destination);
             destination = new GameObject();
             // Target hovers 0.5 left of the slot and 0.1 above it, e.g. a slot at (3,0,2) gives
             // (2.5,0.1,2).
@@ -68,6 +69,7 @@ public class AquilaManagement : MonoBehaviour
                 Aquila.transform.rotation = Quaternion.Euler(0f, Aquila.transform.rotation.eulerAngles.y - 180f, 0f);
             }
             aquila_attivata = false;
+            aquila_becca = false;
             animator.SetBool("aquila_becca", false);
             
             Aquila.transform.position = Vector3.MoveTowards(Aquila.transform.position, partenza, speed_aquila * Time.deltaTime);

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Delivered items with their quantities, in delivery order, up to 20 entries.
+/// Delivered items with their quantities, in delivery order; room for 20 entries, doubled when full.
 /// </summary>
 public class ContatoreOggettiConsegnati : MonoBehaviour
 {
@@ -10,6 +10,10 @@ public class ContatoreOggettiConsegnati : MonoBehaviour
     public int n_consegnati;
 
     public void addConsegnato(string nome, int qta){
+        if(n_consegnati == OggettiConsegnati.Length){
+            System.Array.Resize(ref OggettiConsegnati, n_consegnati * 2);
+            System.Array.Resize(ref QtaOggettiConsegnati, n_consegnati * 2);
+        }
         OggettiConsegnati[n_consegnati] = nome;
         QtaOggettiConsegnati[n_consegnati] = qta;
         n_consegnati++;

@@ -22,6 +22,7 @@ public class SellManagement : MonoBehaviour
             if(plants[i].GetComponent<Pianta>().stato == "raccogli" || plants[i].GetComponent<Pianta>().stato == "in_contenitore"){
                 RiordinaArray(i);
                 n_plants--;
+                i--;
             }
         }
     }
@@ -43,10 +44,10 @@ public class SellManagement : MonoBehaviour
     }
 
     /// <summary>
-    /// Shifts each element down over the one at index, reading one slot past the count.
+    /// Shifts each element after index down by one, within the count.
     /// </summary>
     private void RiordinaArray(int index){
-        for(int i=index; i<n_plants; i++){
+        for(int i=index; i<n_plants-1; i++){
             plants[i] = plants[i+1];
         }
     }

@@ -206,6 +206,16 @@ public class TakeObject : MonoBehaviour
             take = false;
             in_use = false;
             changeTerrain = false;
+            // Dropped in the working pose: the hold point's offset is undone as on Mouse1 release.
+            if (basePosition == false)
+            {
+                basePosition = true;
+                posDestination.localPosition = new Vector3(posDestination.localPosition.x, posDestination.localPosition.y, posDestination.localPosition.z - 0.5f);
+                if (transform.name == "Rastrello")
+                {
+                    posDestination.localPosition = new Vector3(posDestination.localPosition.x + 0.1f, posDestination.localPosition.y - 0.2f, posDestination.localPosition.z);
+                }
+            }
             if (HandRight != null)
             {
                 HandRight.SetActive(false);

@@ -195,6 +195,16 @@ public class PlotTests
         Assert.Equal("spaventa_passeri", plot.fase);
         Assert.True(eagle.gameObject.activeSelf);
         Assert.True(Vector3.Distance(eagle.position, plot.transform.position) < Vector3.Distance(start, plot.transform.position));
+
+        // Every flight lands and pecks, not only the first.
+        play.Run("wait 8");
+        Assert.True(eagle.GetComponent<Animator>().GetBool("aquila_becca"));
+        plot.fase = "time_4";
+        play.Run("wait 8");
+        Assert.False(eagle.gameObject.activeSelf);
+        Plot("01").fase = "spaventa_passeri";
+        play.Run("wait 8");
+        Assert.True(eagle.GetComponent<Animator>().GetBool("aquila_becca"));
     }
 
     [Fact]

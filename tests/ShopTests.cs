@@ -66,6 +66,16 @@ public class ShopTests
         Assert.Equal(2, counter.n_consegnati);
         play.Run("wait 30");
         Assert.True(tractor.can_buy);
+
+        // Deliveries past the first 20 are logged too, and the courier goes back.
+        play = new Play("load Livello1");
+        counter = Play.Get<ContatoreOggettiConsegnati>("ContatoreOggettiConsegnati");
+        for (int i = 0; i < 20; i++) counter.addConsegnato("Carota", 8);
+        play.Buy("Pomodoro");
+        Assert.Equal(21, counter.n_consegnati);
+        Assert.True(counter.findObject("Pomodoro", 8));
+        play.Run("wait 30");
+        Assert.True(Play.Get<TrattoreAnimation>("Trattore").can_buy);
     }
 
     [Fact]
@@ -94,6 +104,16 @@ public class ShopTests
         Assert.Equal(50 + 3 * bought + "€", Play.Text("MoneyTextInventory"));
         Assert.Equal(home, customer.transform.position);
         Assert.False(customer.GetComponentInChildrenRenderer().enabled);
+
+        // Two neighbours that leave the sale together both leave the list.
+        var sale = Play.Get<SellManagement>("AreaVendita");
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        var plants = (GameObject[])typeof(SellManagement).GetField("plants", flags).GetValue(sale);
+        plants[0].GetComponent<Pianta>().stato = plants[1].GetComponent<Pianta>().stato = "in_contenitore";
+        sale.CancelPlantNotToSell();
+        int listed = (int)typeof(SellManagement).GetField("n_plants", flags).GetValue(sale);
+        Assert.Equal(3 - bought, listed);
+        Assert.All(plants.Take(listed), p => Assert.Equal("in_vendita", p.GetComponent<Pianta>().stato));
     }
 
     [Fact]
