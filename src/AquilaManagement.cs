@@ -62,7 +62,7 @@ public class AquilaManagement : MonoBehaviour
 
         // With no slot required, it turns round once and heads back; clearing aquila_attivata lets
         // the next request start a new flight.
-        if(nslots > 0 && n_attivati == 00){
+        if(nslots > 0 && n_attivati == 0){
             if(!rotate_back){
                 rotate_back = true;
                 sound_volo.Play();

@@ -8,13 +8,13 @@ public class AreaVendita : MonoBehaviour
     public int prodotti_da_vendere;
 
     void OnTriggerEnter(Collider collider){
-        if(collider.gameObject.transform.gameObject.GetComponent<Pianta>() != null){
+        if(collider.gameObject.GetComponent<Pianta>() != null){
             prodotti_da_vendere++;
         }
     }
 
      void OnTriggerExit(Collider collider){
-        if(collider.gameObject.transform.gameObject.GetComponent<Pianta>() != null){
+        if(collider.gameObject.GetComponent<Pianta>() != null){
             prodotti_da_vendere--;
         }
     }

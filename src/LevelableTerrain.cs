@@ -92,14 +92,14 @@ public class LevelableTerrain : MonoBehaviour
             animator_worm.SetBool("worm_movement", false);
         }
         //gestione aquila
-        if((fase == "spaventa_passeri") && !aquila_attivata && (bool)aquila_management){
-            //attivo gestore Namanage per 20 minuti
+        if((fase == "spaventa_passeri") && !aquila_attivata && aquila_management){
+            //attivo gestore TimeFailManage per 20 minuti
             GestoreMissionFailed.GetComponent<TimeFailManage>().StartTimeAquila(1200, this.gameObject);
             //attivo l'aquila
             aquila_management.IncrementSlotsRequired();
             aquila_attivata = true;
         }
-        if(fase != "spaventa_passeri" && aquila_attivata && (bool)aquila_management){
+        if(fase != "spaventa_passeri" && aquila_attivata && aquila_management){
             aquila_management.DecrementSlotsRequired();
             aquila_attivata = false;
         }

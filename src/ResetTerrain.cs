@@ -12,7 +12,7 @@ public class ResetTerrain : MonoBehaviour
     void Start()
     {
         //Prendo l'altezza originale del terreno
-        originalHeights = (float[,])Terrain.terrainData.GetHeights(0, 0, Terrain.terrainData.heightmapWidth, Terrain.terrainData.heightmapHeight);
+        originalHeights = Terrain.terrainData.GetHeights(0, 0, Terrain.terrainData.heightmapWidth, Terrain.terrainData.heightmapHeight);
     }
 
     //Ogni volta che il gameObject viene distrutto, resetto il terreno
