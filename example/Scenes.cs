@@ -422,7 +422,7 @@ public static class Scenes
 
         // The level's own script, its helper, texts, voices and help slots.
         var levelObject = Obj(name);
-        var script = (MonoBehaviour)levelObject.AddComponent(Type.GetType(name + ", Assembly-CSharp"));
+        var script = levelObject.AddComponent(Type.GetType(name + ", Assembly-CSharp"));
         var aiutante = Obj("Aiutante", null, 42, 0.5f, 36);
         aiutante.AddComponent<BoxCollider>().size = new Vector3(0.4f, 1, 0.4f);
         aiutante.AddComponent<Interactable>();
